@@ -1,0 +1,1290 @@
+/*
+ * Exposes a message's fields in two ways: as a walk over typed elements, and as indented XML text.
+ * XMessageEnumeration reads a message's parallel tag and field-type arrays and wraps each field in
+ * an element object. Those element objects are the int, bool, string and nested-message wrappers
+ * and their array forms, all built on XElementDefaults. Array-valued elements hand out an
+ * XArrayEnumeration over an XArray adapter that builds a fresh element per index. XmlBuilder keeps
+ * its output buffer, marshaller and nesting depth in fields, so one instance writes one document
+ * at a time, starting from MarshallMessageUTF8.
+ */
+using System;
+using com.ms.vjsharp.lang;
+using System.Security.Permissions;
+
+namespace com.obrotro.xml.rt.enumeration.impl
+{
+    /// <summary>
+    /// Walks any XArray by position, from index 0 up to getLength() minus one, returning whatever
+    /// element the array builds for each position.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/XmlEnumeration;")]
+    public class XArrayEnumeration : XmlEnumeration
+    {
+
+        /// <summary>
+        /// Position of the next element to hand out; it only grows, so an instance can be walked
+        /// once.
+        /// </summary>
+        private int index;
+        private XArray xArray;
+
+        public XArrayEnumeration(XArray xarray)
+        {
+            index = 0;
+            xArray = xarray;
+            index = 0;
+            return;
+        }
+
+        #region virtual methods
+
+        /// <summary>
+        /// Re-reads the length on every call, so the result follows the array's current
+        /// getLength().
+        /// </summary>
+        public virtual bool hasMoreElements()
+        {
+            return index < xArray.getLength() ? true : false;
+        }
+
+        /// <summary>
+        /// Each call returns the element at the current index and then advances it. Once index
+        /// reaches the length, every further call throws XmlEnumerationException instead of going
+        /// out of bounds.
+        /// </summary>
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;com/obrotro/xml/rt/enumeration/XmlEnumerationException;")]
+        public virtual XmlElement nextElement()
+        {
+            if (!hasMoreElements())
+            {
+                throw new XmlEnumerationException("no more elements");
+            }
+            XmlElement xmlelement = xArray.elementAt(index);
+            index++;
+            return xmlelement;
+        }
+
+        /// <summary>
+        /// Calls ObjectImpl.clone on this object and discards its result, then returns the shallow
+        /// copy from the base MemberwiseClone; the same pattern repeats in the other classes here.
+        /// </summary>
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+
+        #endregion
+
+    }
+
+
+    /// <summary>
+    /// Holds one boolean field. It overrides isBool and boolValue, and isEmpty is always false
+    /// because a bool value cannot be missing.
+    /// </summary>
+    public class XBoolElement : XElementDefaults
+    {
+        private bool value;
+        
+        public XBoolElement(string tag, bool value)
+            : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+
+        public override bool isBool()
+        {
+            return true;
+        }
+
+        public override bool boolValue()
+        {
+            return value;
+        }
+
+        public override bool isEmpty()
+        {
+            return false;
+        }
+
+    }
+
+
+    /// <summary>
+    /// Base for every element type here. Each isX test returns false, each matching value accessor
+    /// throws java.lang.UnsupportedOperationException, and isEmpty returns true. A subclass
+    /// overrides the test and accessor for its own kind, so callers should check isInt, isString,
+    /// isBool or isCollection before reading a value.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/XmlElement;")]
+    public abstract class XElementDefaults : XmlElement
+    {
+        
+        [com.ms.vjsharp.cor.JavaFlags(20)]
+        public readonly string tag;
+
+        public XElementDefaults(string tag)
+        {
+            this.tag = tag;
+            return;
+        }
+
+
+        #region virtual methods
+
+        /// <summary>
+        /// Defaults to true, so a subclass that does not override this reports itself as having no
+        /// value.
+        /// </summary>
+        public virtual bool isEmpty()
+        {
+            return true;
+        }
+
+        public virtual string getTag()
+        {
+            return tag;
+        }
+
+        public virtual bool isString()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The accessors below all throw by default; for example, calling intValue on an
+        /// XStringElement throws, because only XIntElement overrides it.
+        /// </summary>
+        public virtual string stringValue()
+        {
+            throw new java.lang.UnsupportedOperationException();
+        }
+
+        public virtual bool isInt()
+        {
+            return false;
+        }
+
+        public virtual int intValue()
+        {
+            throw new java.lang.UnsupportedOperationException();
+        }
+
+        public virtual bool isBool()
+        {
+            return false;
+        }
+
+        public virtual bool boolValue()
+        {
+            throw new java.lang.UnsupportedOperationException();
+        }
+
+        public virtual bool isCollection()
+        {
+            return false;
+        }
+
+        public virtual XmlEnumeration getEnumeration()
+        {
+            throw new java.lang.UnsupportedOperationException();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+
+        #endregion
+
+    }
+
+
+    /// <summary>
+    /// Enumeration with no elements: hasMoreElements is always false and nextElement always throws
+    /// XmlEnumerationException.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/XmlEnumeration;")]
+    public class XEmptyEnumeration : XmlEnumeration
+    {
+        public virtual bool hasMoreElements()
+        {
+            return false;
+        }
+
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;com/obrotro/xml/rt/enumeration/XmlEnumerationException;")]
+        public virtual XmlElement nextElement()
+        {
+            throw new XmlEnumerationException("no more elements");
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+    }
+
+    /// <summary>
+    /// Presents an int[] as an XArray; every position shares the same tag, so each item of the
+    /// array becomes an element named by the field's tag.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaFlags(32)]
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/impl/XArray;")]
+    public class XIntArray : XArray
+    {
+        private readonly string tag;
+        private readonly int[] array;
+
+        /// <summary>
+        /// A null array is replaced by a zero-length one, so getLength returns 0 and enumerating a
+        /// missing int array yields nothing instead of failing.
+        /// </summary>
+        public XIntArray(string tag, int[] array)
+        {
+            this.tag = tag;
+            int[] array2;
+            if (array != null)
+            {
+                array2 = array;
+            }
+            else
+            {
+                array2 = new int[0];
+            }
+            this.array = array2;
+            return;
+        }
+
+        public virtual int getLength()
+        {
+            return array.Length;
+        }
+
+        /// <summary>
+        /// Builds a new XIntElement on each call rather than caching. An index outside 0 to length
+        /// minus one makes the array access throw.
+        /// </summary>
+        public virtual XmlElement elementAt(int index)
+        {
+            return new XIntElement(tag, array[index]);
+        }
+
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+
+    }
+
+
+    /// <summary>
+    /// Holds an int[] field. Its items are read only through getEnumeration, since intValue is not
+    /// overridden and throws.
+    /// </summary>
+    public class XIntArrayElement : XElementDefaults
+    {
+        private int[] value;
+
+        public XIntArrayElement(string tag, int[] value)
+            : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+
+        #region virtual methods
+
+        /// <summary>
+        /// Empty only when the array reference is null; a zero-length array is not empty and still
+        /// reports itself as a collection.
+        /// </summary>
+        public override bool isEmpty()
+        {
+            int value = (this.value != null) ? 0 : 1;
+            return value!=0;
+        }
+
+        /// <summary>
+        /// Exclusive-or with true negates isEmpty, so this is true exactly when the array is not
+        /// null.
+        /// </summary>
+        public override bool isCollection()
+        {
+            bool flag = true;
+            return isEmpty() ^ flag;
+        }
+
+        /// <summary>
+        /// Wraps the array in a new XIntArray each time, so every call starts a fresh walk from
+        /// index 0; a null array gives a walk with no elements.
+        /// </summary>
+        public override XmlEnumeration getEnumeration()
+        {
+            return new XArrayEnumeration(new XIntArray(tag, value));
+        }
+
+        #endregion
+
+    }
+
+
+    public class XIntElement : XElementDefaults
+    {
+        private int value;
+
+        public XIntElement(string tag, int value) : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+
+        #region virtual methods
+
+        public override bool isInt()
+        {
+            return true;
+        }
+
+        public override int intValue()
+        {
+            return value;
+        }
+
+        public override bool isEmpty()
+        {
+            return false;
+        }
+
+        #endregion
+
+    }
+
+
+    /// <summary>
+    /// Holds an array of nested messages. Enumerating it yields one XMessageElement per array slot,
+    /// each carrying this field's tag.
+    /// </summary>
+    public class XMessageArrayElement : XElementDefaults
+    {
+        private XmlMessage[] value;
+        
+        public XMessageArrayElement(string tag, XmlMessage[] value) : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+        
+        public override bool isEmpty()
+        {
+            int flag = (this.value != null) ? 0 : 1;
+            return flag!=0;
+        }
+
+        public override bool isCollection()
+        {
+            bool flag = true;
+            return flag ^ isEmpty();
+        }
+
+        /// <summary>
+        /// A null array becomes a zero-length XMessageArray, so the walk ends at once; a null slot
+        /// inside the array still yields an XMessageElement whose isEmpty is true.
+        /// </summary>
+        public override XmlEnumeration getEnumeration()
+        {
+            return new XArrayEnumeration(new XMessageArray(tag, value));
+        }
+    }
+
+
+    /// <summary>
+    /// Holds one nested message. A non-null message counts as a collection whose items are that
+    /// message's own fields.
+    /// </summary>
+    public class XMessageElement : XElementDefaults
+    {
+        private XmlMessage value;
+
+        public XMessageElement(string tag, XmlMessage value) : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+        
+        #region virtual methods
+
+        public override bool isEmpty()
+        {
+            int flag = (this.value != null) ? 0 : 1;
+            return flag!=0;
+        }
+
+        public override bool isCollection()
+        {
+            bool flag = true;
+            return flag ^ isEmpty();
+        }
+
+        /// <summary>
+        /// Starts a new field walk over the nested message, so a caller can recurse into nested
+        /// messages using the same element interface.
+        /// </summary>
+        public override XmlEnumeration getEnumeration()
+        {
+            return new XMessageEnumeration(value);
+        }
+
+        #endregion
+
+    }
+
+
+    /// <summary>
+    /// Walks the fields of one message in declaration order, creating an element for each field
+    /// whose type code createElement knows. It reads one element ahead: hasMoreElements fetches and
+    /// caches the next element, and nextElement hands it over.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/XmlEnumeration;")]
+    public class XMessageEnumeration : XmlEnumeration
+    {
+        private readonly XmlMessage xmlMessage;
+
+        /// <summary>
+        /// tags and fieldTypes are read from the message as parallel arrays indexed together. The
+        /// walk length comes from fieldTypes, so tags must be at least as long or tags[index]
+        /// throws.
+        /// </summary>
+        private string[] tags;
+
+        private int[] fieldTypes;
+
+        private int index;
+
+        /// <summary>
+        /// True while currentElement holds a fetched element that nextElement has not yet returned;
+        /// this keeps repeated hasMoreElements calls from skipping fields.
+        /// </summary>
+        private bool haveElement;
+
+        private XmlElement currentElement;
+
+        /// <summary>
+        /// A null message gets zero-length tag and type arrays, so the walk is finished from the
+        /// start and hasMoreElements returns false.
+        /// </summary>
+        public XMessageEnumeration(XmlMessage message)
+        {
+            haveElement = false;
+            currentElement = null;
+            xmlMessage = message;
+            XMessageEnumeration xMessageEnumeration = this;
+            string[] strings;
+            if (message != null)
+            {
+                strings = message.getXmlTag();
+            }
+            else
+            {
+                strings = new string[0];
+            }
+            xMessageEnumeration.tags = strings;
+            XMessageEnumeration xMessageEnumeration1 = this;
+            int[] nums;
+            if (message != null)
+            {
+                nums = message.getFieldType();
+            }
+            else
+            {
+                nums = new int[0];
+            }
+            xMessageEnumeration1.fieldTypes = nums;
+            index = 0;
+            return;
+        }
+        
+        #region virtual methods
+        
+        /// <summary>
+        /// Fetches only when nothing is cached and fields remain. A false result means no remaining
+        /// field had a known type, even if index had not yet reached the end before the call.
+        /// </summary>
+        public virtual bool hasMoreElements()
+        {
+            XMessageEnumeration xMessageEnumeration = this;
+            if (!haveElement && !xMessageEnumeration.isEnumerationFinished())
+            {
+                currentElement = xMessageEnumeration.tryGetNextElement();
+                XMessageEnumeration xMessageEnumeration1 = this;
+                int num;
+                if (currentElement == null)
+                {
+                    num = 0;
+                }
+                else
+                {
+                    num = 1;
+                }
+                xMessageEnumeration1.haveElement = num!=0;
+            }
+            return haveElement;
+        }
+
+        /// <summary>
+        /// Repeats the fetch step so it works without a preceding hasMoreElements call. It clears
+        /// haveElement before returning, so the next call moves on to the following field.
+        /// </summary>
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;com/obrotro/xml/rt/enumeration/XmlEnumerationException;")]
+        public virtual XmlElement nextElement()
+        {
+            XMessageEnumeration xMessageEnumeration = this;
+            if (!haveElement && !xMessageEnumeration.isEnumerationFinished())
+            {
+                currentElement = xMessageEnumeration.tryGetNextElement();
+                XMessageEnumeration xMessageEnumeration1 = this;
+                int num;
+                if (currentElement == null)
+                {
+                    num = 0;
+                }
+                else
+                {
+                    num = 1;
+                }
+                xMessageEnumeration1.haveElement = num!=0;
+            }
+            if (!haveElement)
+            {
+                throw new XmlEnumerationException("No more elements");
+            }
+            haveElement = false;
+            return currentElement;
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// Compares against fieldTypes.Length only, not tags.Length.
+        /// </summary>
+        private bool isEnumerationFinished()
+        {
+            int num = (index >= fieldTypes.Length) ? 1 : 0;
+            return num!=0;
+        }
+
+        /// <summary>
+        /// Skips fields whose type code createElement does not recognise, advancing index past each
+        /// one. For example, with fieldTypes {1, 9, 2}, the first call returns the int element for
+        /// index 0, and the next call skips index 1 and returns the string element for index 2. It
+        /// returns null only when no known field is left.
+        /// </summary>
+        private XmlElement tryGetNextElement()
+        {
+            XMessageEnumeration enumeration = this;
+            XmlElement xmlElement = null;
+            while (xmlElement == null && !enumeration.isEnumerationFinished())
+            {
+                xmlElement = enumeration.createElement(tags[index], fieldTypes[index]);
+                index++;
+            }
+            return xmlElement;
+        }
+
+
+        /// <summary>
+        /// Creates the XmlElement for a field of the message, chosen by the type of the field.
+        /// </summary>
+        /// <param name="tag">The xml tag for the field</param>
+        /// <param name="fieldType">The type of the field. This is obtained from the xmlMessage</param>
+        /// <returns> XmlElement holding the field, or null for an unknown field type </returns>
+        private XmlElement createElement(string tag, int fieldType)
+        {
+            // Type codes 1 and 3 read fields through typed getters, code 7 through
+            // getIntArrayField, and codes 2, 4, 5 and 6 through getObjectField with a cast to the
+            // expected type.
+            switch (fieldType)
+            {
+                case 1:
+                    {
+                        return new XIntElement(tag, xmlMessage.getIntField(tag));
+                    }
+                case 7:
+                    {
+                        return new XIntArrayElement(tag, xmlMessage.getIntArrayField(tag));
+                    }
+                case 2:
+                    {
+                        // Casting null to string yields null, which gives a string element whose
+                        // isEmpty is true; an object of another type makes the cast throw
+                        // InvalidCastException.
+                        return new XStringElement(tag, (string)xmlMessage.getObjectField(tag));
+                    }
+                case 6:
+                    {
+                        return new XStringArrayElement(tag, (string[])xmlMessage.getObjectField(tag));
+                    }
+                case 3:
+                    {
+                        return new XBoolElement(tag, xmlMessage.getBooleanField(tag));
+                    }
+                case 4:
+                    {
+                        return new XMessageElement(tag, (XmlMessage)xmlMessage.getObjectField(tag));
+                    }
+                case 5:
+                    {
+                        return new XMessageArrayElement(tag, (XmlMessage[])xmlMessage.getObjectField(tag));
+                    }
+            }
+            // Any other code returns null, which tryGetNextElement treats as a field to skip.
+            return null;
+        }
+        #endregion
+    }
+
+
+    /// <summary>
+    /// Presents an XmlMessage[] as an XArray. A null array becomes zero-length, and each position
+    /// is wrapped in a new XMessageElement under the shared tag.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/impl/XArray;")]
+    public class XMessageArray : XArray
+    {
+        private readonly string tag;
+        private readonly XmlMessage[] array;
+
+        public XMessageArray(string tag, XmlMessage[] array)
+        {
+            this.tag = tag;
+            XmlMessage[] messageArray;
+            if (array != null)
+            {
+                messageArray = array;
+            }
+            else
+            {
+                messageArray = new XmlMessage[0];
+            }
+            this.array = messageArray;
+            return;
+        }
+
+        public virtual int getLength()
+        {
+            return array.Length;
+        }
+
+        public virtual XmlElement elementAt(int index)
+        {
+            return new XMessageElement(tag, array[index]);
+        }
+
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+    }
+
+
+    /// <summary>
+    /// Presents a string[] as an XArray. A null array becomes zero-length, and each position is
+    /// wrapped in a new XStringElement, so a null slot gives an element whose isEmpty is true.
+    /// </summary>
+    [com.ms.vjsharp.cor.JavaInterfaces("1;com/obrotro/xml/rt/enumeration/impl/XArray;")]
+    public class XStringArray : XArray
+    {
+        private readonly string tag;
+        private readonly string[] array;
+
+        public XStringArray(string tag, string[] array)
+        {
+            this.tag = tag;
+            string[] strings;
+            if (array != null)
+            {
+                strings = array;
+            }
+            else
+            {
+                strings = new string[0];
+            }
+            this.array = strings;
+            return;
+        }
+
+        public virtual int getLength()
+        {
+            return array.Length;
+        }
+
+        public virtual XmlElement elementAt(int index)
+        {
+            return new XStringElement(tag, array[index]);
+        }
+
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+    }
+
+    /// <summary>
+    /// Holds a string[] field. It is empty only when the array reference is null, and otherwise a
+    /// collection walked through XStringArray.
+    /// </summary>
+    public class XStringArrayElement : XElementDefaults
+    {
+        private string[] value;
+
+        public XStringArrayElement(string tag, string[] value) : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+        
+        public override bool isEmpty()
+        {
+            int num = (value != null) ? 0 : 1;
+            return num!=0;
+        }
+
+        public override bool isCollection()
+        {
+            bool flag = true;
+            return isEmpty() ^ flag;
+        }
+
+        public override XmlEnumeration getEnumeration()
+        {
+            return new XArrayEnumeration(new XStringArray(tag, value));
+        }
+    }
+
+
+    /// <summary>
+    /// Holds one string field. isString stays true even when the value is null, so callers should
+    /// check isEmpty before using stringValue.
+    /// </summary>
+    public class XStringElement : XElementDefaults
+    {
+        private string value;
+
+        public XStringElement(string tag, string value)
+            : base(tag)
+        {
+            this.value = value;
+            return;
+        }
+
+        public override bool isString()
+        {
+            return true;
+        }
+
+        public override string stringValue()
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// A null string counts as empty, but a zero-length string does not.
+        /// </summary>
+        public override bool isEmpty()
+        {
+            int value = (this.value != null) ? 0 : 1;
+            return value!=0;
+        }
+
+    }
+}
+
+namespace com.obrotro.xml.rt.enumeration
+{
+    /// <summary>
+    /// Thrown by the enumerations when nextElement is called after the last element.
+    /// </summary>
+    public class XmlEnumerationException : java.lang.Exception
+    {
+        private const long serialVersionUID = -7437804959779516914L;
+
+        /// <summary>
+        /// Chains to the message constructor with a null message.
+        /// </summary>
+        public XmlEnumerationException()
+            : this(null)
+        {
+            return;
+        }
+
+        public XmlEnumerationException(string message)
+            : base(message)
+        {
+            return;
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public override object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+    }
+
+
+
+    /// <summary>
+    /// Entry point for walking a message: it returns a new XMessageEnumeration, which for a null
+    /// message has no elements.
+    /// </summary>
+    public class XmlEnumerationFactory
+    {
+        public static XmlEnumeration getEnumeration(XmlMessage message)
+        {
+            return new com.obrotro.xml.rt.enumeration.impl.XMessageEnumeration(message);
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+    }
+}
+
+namespace com.obrotro.xml.rt
+{
+    public partial class XmlBuilder
+    {
+        private const string ENCODING_UTF8 = "UTF-8";
+        private const string NEWLINE = "\n";
+        /// <summary>
+        /// Used only by outputDocStart to build the root version attribute; null means the part is
+        /// left out.
+        /// </summary>
+        private java.lang.Integer sendVersionMajor;
+        private java.lang.Integer sendVersionMinor;
+        private XmlMarshall marshaller;
+        /// <summary>
+        /// Buffer for the document being built; MarshallMessageUTF8 replaces it on each call, and
+        /// every output helper appends to it.
+        /// </summary>
+        private java.lang.StringBuffer @out;
+        /// <summary>
+        /// Current indentation in spaces; the root message element sits at 4 and each nesting step
+        /// adds 4.
+        /// </summary>
+        private int DOMLevel;
+
+        public XmlBuilder(java.lang.Integer sendVersionMajor, java.lang.Integer sendVersionMinor)
+        {
+            this.sendVersionMajor = sendVersionMajor;
+            this.sendVersionMinor = sendVersionMinor;
+            return;
+        }
+
+        /// <summary>
+        /// Stores the marshaller and a fresh buffer in fields before writing, because the DTD, root
+        /// element and closing tag all read them. Because of this shared state, two documents must
+        /// not be built on the same instance at once. A null parent marks the call as the top-level
+        /// message.
+        /// </summary>
+        public virtual string MarshallMessageUTF8(XmlMessage @object, XmlMarshall marshaller)
+        {
+            XmlBuilder c = this;
+            this.marshaller = marshaller;
+            @out = new java.lang.StringBuffer(1024);
+            c.MarshallMessageInternal(@object, null);
+            return @out.ToString();
+        }
+
+        private void MarshallMessageInternal(XmlMessage @object, object parent)
+        {
+            XmlBuilder builder = this;
+            int num;
+            string str;
+            bool flag = false;
+            // Takes the text after the last character code 46, the period, of the runtime class
+            // name as the element name; for example, a class named a.b.Login gives the element
+            // Login.
+            str = ObjectImpl.getClass(@object).getName();
+            str = StringImpl.substring(str, StringImpl.lastIndexOf(str, 46) + 1, StringImpl.length(str));
+            // Only the top-level call writes the XML declaration, DOCTYPE and root element and
+            // resets the depth. Calls with a parent append the element at the current DOMLevel
+            // into the same buffer.
+            if (parent == null)
+            {
+                DOMLevel = 4;
+                builder.outputDTD();
+                builder.outputDocStart();
+            }
+            builder.outputIndent(DOMLevel);
+            @out.append('<');
+            @out.append(str);
+            // getXmlTag, getXmlType and getFieldType are read as parallel arrays indexed by the
+            // same position; the loop length comes from the tag array.
+            string[] strArray = @object.getXmlTag();
+            int[] nums = @object.getXmlType();
+            int[] numArray = @object.getFieldType();
+            num = 0;
+            // Fields with XML type 13 are handed to getAttribute while the start tag is still
+            // open, before the '>' that closes it.
+            while (num < strArray.Length)
+            {
+                if (nums[num] == 13)
+                {
+                    builder.getAttribute(@object, strArray[num], nums[num], numArray[num]);
+                }
+                num++;
+            }
+            // Fields with XML type 14 are handed to getField right after the start tag closes,
+            // with no newline in between; finding any such field sets flag.
+            @out.append('>');
+            num = 0;
+            while (num < strArray.Length)
+            {
+                if (nums[num] == 14)
+                {
+                    flag = true;
+                    builder.getField(@object, strArray[num], nums[num], numArray[num]);
+                }
+                num++;
+            }
+            // When no field has type 14, a newline follows the start tag and every field,
+            // including those of type 13, goes through getField one level deeper. Depth is
+            // restored before the closing tag. For example, a root message at 4 gives a start and
+            // end tag indented 4 spaces, with its fields indented 8.
+            if (!flag)
+            {
+                @out.append("\n");
+                DOMLevel += 4;
+                num = 0;
+                while (num < strArray.Length)
+                {
+                    builder.getField(@object, strArray[num], nums[num], numArray[num]);
+                    num++;
+                }
+                DOMLevel -= 4;
+                builder.outputMessageEnd(str, DOMLevel);
+            }
+            else
+            {
+                // With type-14 content, the closing tag gets no leading spaces, so it follows
+                // directly after whatever getField appended.
+                builder.outputMessageEnd(str, 0);
+            }
+            // Closes the root element only after the top-level message, so nested calls never
+            // close the document.
+            if (parent == null)
+            {
+                builder.outputDocEnd();
+            }
+        }
+
+        /// <summary>
+        /// Appends one space per level; level 0 appends nothing.
+        /// </summary>
+        private void outputIndent(int level)
+        {
+            for (int i = 0; i < level; i++)
+            {
+                @out.append(' ');
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Writes the XML declaration with UTF-8 as the encoding, then a DOCTYPE line naming the
+        /// marshaller's document name and DTD name. It must run after the marshaller field is set.
+        /// </summary>
+        private void outputDTD()
+        {
+            @out.append("<?xml version=\"1.0\" encoding=\"");
+            @out.append("UTF-8");
+            @out.append("\"?>");
+            @out.append("\n");
+            @out.append("<!DOCTYPE ");
+            @out.append(marshaller.getDocumentName());
+            @out.append(" SYSTEM ");
+            @out.append('\"');
+            @out.append(marshaller.getDTDName());
+            @out.append("\">");
+            @out.append("\n");
+            return;
+        }
+
+        /// <summary>
+        /// Writes the root element with a version attribute: a null major gives 1, major 2 with
+        /// minor 3 gives 2.3, and major 2 with a null minor gives 2. A minor without a major is
+        /// ignored.
+        /// </summary>
+        private void outputDocStart()
+        {
+            @out.append('<');
+            @out.append(marshaller.getDocumentName());
+            @out.append(" version=\"");
+            if (sendVersionMajor == null)
+            {
+                @out.append('1');
+            }
+            else
+            {
+                @out.append(sendVersionMajor.ToString());
+                if (sendVersionMinor != null)
+                {
+                    @out.append('.');
+                    @out.append(sendVersionMinor.ToString());
+                }
+            }
+            @out.append("\">");
+            @out.append("\n");
+            return;
+        }
+
+        /// <summary>
+        /// Closes the root element named by the marshaller's document name, followed by a newline.
+        /// </summary>
+        private void outputDocEnd()
+        {
+            @out.append("</");
+            @out.append(marshaller.getDocumentName());
+            @out.append('>');
+            @out.append("\n");
+            return;
+        }
+
+        /// <summary>
+        /// Writes the closing tag at the given indent followed by a newline.
+        /// </summary>
+        private void outputMessageEnd(string messageType, int level)
+        {
+            XmlBuilder builder = this;
+            builder.outputIndent(level);
+            @out.append("</");
+            @out.append(messageType);
+            @out.append('>');
+            @out.append("\n");
+            return;
+        }
+
+        /// <summary>
+        /// Replaces the five characters &amp; &lt; &gt; ' and " with their XML entities and copies
+        /// every other character unchanged; for example, a&lt;b&amp;c becomes a&amp;lt;b&amp;amp;c.
+        /// </summary>
+        private void outputEscapedString(string value)
+        {
+            for (int i = 0; i < StringImpl.length(value); i++)
+            {
+                char chr = StringImpl.charAt(value, i);
+                switch (chr)
+                {
+                    case '&':
+                        {
+                            @out.append("&amp;");
+                            continue;
+                        }
+                    case '<':
+                        {
+                            @out.append("&lt;");
+                            continue;
+                        }
+                    case '>':
+                        {
+                            @out.append("&gt;");
+                            continue;
+                        }
+                    case '\'':
+                        {
+                            @out.append("&apos;");
+                            continue;
+                        }
+                    case '\"':
+                        {
+                            @out.append("&quot;");
+                            continue;
+                        }
+                    default:
+                        {
+                            @out.append(chr);
+                            continue;
+                        }
+                }
+            }
+            return;
+        }
+
+        /// <summary>
+        /// With a null tag, only the escaped value is appended, without indent or newline.
+        /// Otherwise it writes one line at DOMLevel, such as &lt;name&gt;value&lt;/name&gt;; only
+        /// the value is escaped, not the tag.
+        /// </summary>
+        private void outputString(string XmlTag, string value)
+        {
+            XmlBuilder builder = this;
+            if (XmlTag == null)
+            {
+                builder.outputEscapedString(value);
+                return;
+            }
+            else
+            {
+                builder.outputIndent(DOMLevel);
+                @out.append('<');
+                @out.append(XmlTag);
+                @out.append('>');
+                builder.outputEscapedString(value);
+                @out.append("</");
+                @out.append(XmlTag);
+                @out.append('>');
+                @out.append("\n");
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Writes the literal true or false, either bare when the tag is null or as one indented
+        /// element line.
+        /// </summary>
+        private void outputBoolean(string XmlTag, bool value)
+        {
+            XmlBuilder builder = this;
+            if (XmlTag == null)
+            {
+                @out.append(value ? "true" : "false");
+                return;
+            }
+            else
+            {
+                builder.outputIndent(DOMLevel);
+                @out.append('<');
+                @out.append(XmlTag);
+                @out.append('>');
+                @out.append(value ? "true" : "false");
+                @out.append("</");
+                @out.append(XmlTag);
+                @out.append('>');
+                @out.append("\n");
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Appends the int in decimal; for example, at DOMLevel 8, outputInt("count", 5) writes
+        /// eight spaces, then &lt;count&gt;5&lt;/count&gt; and a newline.
+        /// </summary>
+        private void outputInt(string XmlTag, int value)
+        {
+            XmlBuilder builder = this;
+            if (XmlTag == null)
+            {
+                @out.append(value);
+                return;
+            }
+            else
+            {
+                builder.outputIndent(DOMLevel);
+                @out.append('<');
+                @out.append(XmlTag);
+                @out.append('>');
+                @out.append(value);
+                @out.append("</");
+                @out.append(XmlTag);
+                @out.append('>');
+                @out.append("\n");
+                return;
+            }
+        }
+        [com.ms.vjsharp.cor.JavaFlags(4227077)]
+        [com.ms.vjsharp.cor.JavaThrownExceptions("1;java/lang/CloneNotSupportedException;")]
+        public virtual object MemberwiseClone()
+        {
+            ObjectImpl.clone(this);
+            return base.MemberwiseClone();
+        }
+
+        [com.ms.vjsharp.cor.JavaFlags(4227073)]
+        public override System.String ToString()
+        {
+            return ObjectImpl.jloToString(this);
+        }
+    }
+}
