@@ -113,6 +113,141 @@ namespace com.obrotro.xml.rt
 			}
 		}
 
+		/// <summary> Writes a UM_ATTRIBUTE field inside the open tag as tag="value"; a null string
+		/// writes nothing.
+		/// </summary>
+		private void  getAttribute(XmlMessage object_Renamed, System.String XmlTag, int XmlType, int FieldType)
+		{
+			if ((FieldType == XmlMarshall.UM_STRING && object_Renamed.getObjectField(XmlTag) != null) || FieldType == XmlMarshall.UM_INT || FieldType == XmlMarshall.UM_BOOL)
+			{
+				out_Renamed.append(' ');
+				out_Renamed.append(XmlTag);
+				out_Renamed.append("=\"");
+				outputValue(object_Renamed, XmlTag, null, FieldType);
+				out_Renamed.append('\"');
+			}
+		}
+
+		/// <summary> Writes a field the way XmlMarshall.setField reads it back, chosen by its xml
+		/// type; a null value, and a combination that setField does not read, write nothing.
+		/// </summary>
+		private void  getField(XmlMessage object_Renamed, System.String XmlTag, int XmlType, int FieldType)
+		{
+			int i;
+
+			switch (XmlType)
+			{
+				case XmlMarshall.UM_CURRENT_ELEMENT_VALUE :
+
+					outputValue(object_Renamed, XmlTag, null, FieldType);
+
+					break;
+
+				case XmlMarshall.UM_TEXT_VALUE :
+
+					if (FieldType == XmlMarshall.UM_ARRAY_STRING)
+					{
+						System.String[] strings = (System.String[]) object_Renamed.getObjectField(XmlTag);
+
+						for (i = 0; strings != null && i < strings.Length; i++)
+						{
+							if (strings[i] != null)
+								outputString(XmlTag, strings[i]);
+						}
+					}
+					else if (FieldType == XmlMarshall.UM_ARRAY_INT)
+					{
+						int[] ints = object_Renamed.getIntArrayField(XmlTag);
+
+						for (i = 0; ints != null && i < ints.Length; i++)
+							outputInt(XmlTag, ints[i]);
+					}
+					else
+					{
+						outputValue(object_Renamed, XmlTag, XmlTag, FieldType);
+					}
+
+					break;
+
+				case XmlMarshall.UM_CURRENT_ELEMENT_NAME :
+
+					// A nested message writes its own element, named after its class.
+					if (FieldType == XmlMarshall.UM_STRUCT)
+					{
+						XmlMessage nested = (XmlMessage) object_Renamed.getObjectField(XmlTag);
+
+						if (nested != null)
+							MarshallMessageInternal(nested, object_Renamed);
+					}
+					else if (FieldType == XmlMarshall.UM_ARRAY_STRUCT)
+					{
+						XmlMessage[] nested = (XmlMessage[]) object_Renamed.getObjectField(XmlTag);
+
+						for (i = 0; nested != null && i < nested.Length; i++)
+						{
+							if (nested[i] != null)
+								MarshallMessageInternal(nested[i], object_Renamed);
+						}
+					}
+
+					break;
+
+				case XmlMarshall.UM_ELEMENT_NAME :
+
+					// The value is the name of an empty child element: <tag><value/></tag>
+					if (FieldType == XmlMarshall.UM_STRING)
+					{
+						System.String value_Renamed = (System.String) object_Renamed.getObjectField(XmlTag);
+
+						if (value_Renamed != null)
+						{
+							outputIndent(DOMLevel);
+							out_Renamed.append('<');
+							out_Renamed.append(XmlTag);
+							out_Renamed.append("><");
+							out_Renamed.append(value_Renamed);
+							out_Renamed.append("/></");
+							out_Renamed.append(XmlTag);
+							out_Renamed.append('>');
+							out_Renamed.append(NEWLINE);
+						}
+					}
+
+					break;
+			}
+		}
+
+		/// <summary> Writes an int, bool or string field through outputInt, outputBoolean or
+		/// outputString, as a whole element or, with a null XmlTag, as the bare value; a null string
+		/// writes nothing.
+		/// </summary>
+		private void  outputValue(XmlMessage object_Renamed, System.String fieldName, System.String XmlTag, int FieldType)
+		{
+			switch (FieldType)
+			{
+				case XmlMarshall.UM_INT :
+
+					outputInt(XmlTag, object_Renamed.getIntField(fieldName));
+
+					break;
+
+				case XmlMarshall.UM_BOOL :
+
+					outputBoolean(XmlTag, object_Renamed.getBooleanField(fieldName));
+
+					break;
+
+				case XmlMarshall.UM_STRING :
+
+					System.String value_Renamed = (System.String) object_Renamed.getObjectField(fieldName);
+
+					if (value_Renamed != null)
+						outputString(XmlTag, value_Renamed);
+
+					break;
+			}
+		}
+
 		private void  outputIndent(int level)
 		{
 			for (int i = 0; i < level; i++)

@@ -154,6 +154,7 @@ namespace com.obrotro.xml.rt
 			// This is reset on every call because MessageDispatch clears the returned message when
 			// it is false.
 			returnmessage = true;
+			message = null;
 
 			try
 			{
@@ -173,9 +174,10 @@ namespace com.obrotro.xml.rt
 			catch (System.Exception x)
 			{
 				LastParserException = x;
+				LastErrorMessage = x.Message;
 			}
-			// The message field is never cleared, so after a failure, or input with no known tag,
-			// this returns the message from an earlier call, or null if there was none.
+			// The message field is cleared above, so after a failure, or input with no known tag,
+			// this returns null.
 			return message;
 		}
 
@@ -203,6 +205,19 @@ namespace com.obrotro.xml.rt
 						// the message itself.
 						if (!com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(tagName, getDocumentName()))
 							return false;
+
+						// The version is written by XmlBuilder.outputDocStart as major[.minor],
+						// e.g. "2.5" or "1".
+						XmlNode version = node.Attributes.GetNamedItem("version");
+
+						if (version != null)
+						{
+							System.String value_Renamed = version.Value;
+							int dot = com.ms.vjsharp.lang.StringImpl.lastIndexOf(value_Renamed, '.');
+
+							receivedVersionMajor = new java.lang.Integer(java.lang.Integer.parseInt(dot < 0 ? value_Renamed : com.ms.vjsharp.lang.StringImpl.substring(value_Renamed, 0, dot)));
+							receivedVersionMinor = dot < 0 ? null : new java.lang.Integer(java.lang.Integer.parseInt(com.ms.vjsharp.lang.StringImpl.substring(value_Renamed, dot + 1, com.ms.vjsharp.lang.StringImpl.length(value_Renamed))));
+						}
 
 						childNode = node.FirstChild;
 
@@ -251,6 +266,28 @@ namespace com.obrotro.xml.rt
 				}
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Creates the message class named by the tag, the reverse of XmlBuilder, which names an
+		/// element after its class: the class is looked for in the namespace and assembly of the
+		/// concrete marshaller, ignoring case as the tag matching does.
+		/// </summary>
+		/// <returns> the message filled from node, or null where there is no such class
+		/// </returns>
+		private XmlMessage getObjectFromDOM(XmlNode doc, XmlNode node, System.String tag)
+		{
+			Type marshallType = GetType();
+			Type messageType = marshallType.Assembly.GetType(marshallType.Namespace == null ? tag : marshallType.Namespace + "." + tag, false, true);
+
+			if (messageType == null || !typeof(XmlMessage).IsAssignableFrom(messageType))
+				return null;
+
+			XmlMessage object_Renamed = (XmlMessage) Activator.CreateInstance(messageType);
+
+			UnmarshallMessage(doc, node, object_Renamed);
+
+			return object_Renamed;
 		}
 
 		private bool UnmarshallMessage(XmlNode doc, XmlNode node, XmlMessage object_Renamed)
