@@ -130,8 +130,11 @@ namespace com.obrotro.xml.rt
 						bos.write(temp, 0, read);
 					}
 				}
-				catch (java.io.IOException)
+				catch (java.io.IOException x)
 				{
+					LastParserException = x;
+					LastErrorMessage = x.Message;
+					return null;
 				}
 			} while (read != - 1);
 			
@@ -175,9 +178,10 @@ namespace com.obrotro.xml.rt
 			{
 				LastParserException = x;
 				LastErrorMessage = x.Message;
+				message = null;
 			}
-			// The message field is cleared above, so after a failure, or input with no known tag,
-			// this returns null.
+			// The message field is cleared above and on a failure, so after a failure, or input
+			// with no known tag, this returns null.
 			return message;
 		}
 
@@ -400,8 +404,7 @@ namespace com.obrotro.xml.rt
 
 					textNode = getChildNode(node, XmlNodeType.Text);
 
-					// A missing text node gives "", and for UM_INT that "" goes to parseInt, which
-					// throws and ends the whole parse.
+					// A missing text node gives "", which UM_INT reads as 0.
 					if(textNode == null)
 						value_Renamed = "";
 					else
@@ -439,7 +442,7 @@ namespace com.obrotro.xml.rt
 			
 					int int_Renamed = 0;
 			
-					if (value_Renamed != null) 
+					if (value_Renamed != null && com.ms.vjsharp.lang.StringImpl.length(value_Renamed) != 0) 
 						int_Renamed = (java.lang.Integer.parseInt(value_Renamed));
 		
 					object_Renamed.setField(XmlTag, int_Renamed);		

@@ -10,14 +10,21 @@ namespace com.obrotro.xml.rt.tests
 		{
 			private readonly byte[] data;
 			private int position;
+			private bool failAtEnd;
 
-			public BytesInputStream(byte[] data)
+			public BytesInputStream(byte[] data, bool failAtEnd)
 			{
 				this.data = data;
+				this.failAtEnd = failAtEnd;
 			}
 
 			public override int read()
 			{
+				if (position == data.Length && failAtEnd)
+				{
+					failAtEnd = false;
+					throw new java.io.IOException("lost");
+				}
 				return position < data.Length ? data[position++] : -1;
 			}
 		}
@@ -61,9 +68,12 @@ namespace com.obrotro.xml.rt.tests
 			scan.setField("operator", (System.Object) new System.String('o', 3000));
 			byte[] data = Encoding.UTF8.GetBytes(marshaller.MarshallMessageUTF8(scan));
 
-			Scan read = (Scan) marshaller.MessageDataReceived(new BytesInputStream(data));
+			Scan read = (Scan) marshaller.MessageDataReceived(new BytesInputStream(data, false));
 
 			Assert.Equal(new System.String('o', 3000), read.getObjectField("operator"));
+
+			Assert.Null(marshaller.MessageDataReceived(new BytesInputStream(data, true)));
+			Assert.IsType<java.io.IOException>(marshaller.GetLastParserException());
 		}
 
 		[Fact]
@@ -78,6 +88,7 @@ namespace com.obrotro.xml.rt.tests
 
 			Assert.Null(marshaller.MessageDataReceived(bytes("<printer><Scan/></printer>")));
 			Assert.Null(marshaller.MessageDataReceived(bytes("<scanner><Print/></scanner>")));
+			Assert.Null(marshaller.MessageDataReceived(bytes("<scanner><Scan/><Scan><pages>x</pages></Scan></scanner>")));
 
 			Scan scan = (Scan) marshaller.MessageDataReceived(bytes("<SCANNER version=\"1\"><scan><device PORT=\"3\"/></scan></SCANNER>"));
 			Assert.Equal(3, ((Device) scan.getObjectField("Device")).getIntField("port"));
