@@ -1,11 +1,9 @@
 /*
- * Exposes a message's fields in two ways: as a walk over typed elements, and as indented XML text.
+ * Exposes a message's fields as a walk over typed elements.
  * XMessageEnumeration reads a message's parallel tag and field-type arrays and wraps each field in
  * an element object. Those element objects are the int, bool, string and nested-message wrappers
  * and their array forms, all built on XElementDefaults. Array-valued elements hand out an
- * XArrayEnumeration over an XArray adapter that builds a fresh element per index. XmlBuilder keeps
- * its output buffer, marshaller and nesting depth in fields, so one instance writes one document
- * at a time, starting from MarshallMessageUTF8.
+ * XArrayEnumeration over an XArray adapter that builds a fresh element per index.
  */
 using System;
 using com.ms.vjsharp.lang;
