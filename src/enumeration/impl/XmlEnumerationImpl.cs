@@ -625,9 +625,9 @@ namespace com.obrotro.xml.rt.enumeration.impl
 
         /// <summary>
         /// Skips fields whose type code createElement does not recognise, advancing index past each
-        /// one. For example, with fieldTypes {1, 9, 2}, the first call returns the int element for
-        /// index 0, and the next call skips index 1 and returns the string element for index 2. It
-        /// returns null only when no known field is left.
+        /// one. For example, with fieldTypes {UM_INT, 9, UM_STRING}, the first call returns the int
+        /// element for index 0, and the next call skips index 1 and returns the string element for
+        /// index 2. It returns null only when no known field is left.
         /// </summary>
         private XmlElement tryGetNextElement()
         {
@@ -650,39 +650,39 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// <returns> XmlElement holding the field, or null for an unknown field type </returns>
         private XmlElement createElement(string tag, int fieldType)
         {
-            // Type codes 1 and 3 read fields through typed getters, code 7 through
-            // getIntArrayField, and codes 2, 4, 5 and 6 through getObjectField with a cast to the
-            // expected type.
+            // UM_INT and UM_BOOL read fields through typed getters, UM_ARRAY_INT through
+            // getIntArrayField, and the string and message types through getObjectField with a
+            // cast to the expected type.
             switch (fieldType)
             {
-                case 1:
+                case XmlMarshall.UM_INT:
                     {
                         return new XIntElement(tag, xmlMessage.getIntField(tag));
                     }
-                case 7:
+                case XmlMarshall.UM_ARRAY_INT:
                     {
                         return new XIntArrayElement(tag, xmlMessage.getIntArrayField(tag));
                     }
-                case 2:
+                case XmlMarshall.UM_STRING:
                     {
                         // Casting null to string yields null, which gives a string element whose
                         // isEmpty is true; an object of another type makes the cast throw
                         // InvalidCastException.
                         return new XStringElement(tag, (string)xmlMessage.getObjectField(tag));
                     }
-                case 6:
+                case XmlMarshall.UM_ARRAY_STRING:
                     {
                         return new XStringArrayElement(tag, (string[])xmlMessage.getObjectField(tag));
                     }
-                case 3:
+                case XmlMarshall.UM_BOOL:
                     {
                         return new XBoolElement(tag, xmlMessage.getBooleanField(tag));
                     }
-                case 4:
+                case XmlMarshall.UM_STRUCT:
                     {
                         return new XMessageElement(tag, (XmlMessage)xmlMessage.getObjectField(tag));
                     }
-                case 5:
+                case XmlMarshall.UM_ARRAY_STRUCT:
                     {
                         return new XMessageArrayElement(tag, (XmlMessage[])xmlMessage.getObjectField(tag));
                     }
