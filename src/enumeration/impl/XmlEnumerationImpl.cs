@@ -30,8 +30,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
         {
             index = 0;
             xArray = xarray;
-            index = 0;
-            return;
         }
 
         #region virtual methods
@@ -42,7 +40,7 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         public virtual bool hasMoreElements()
         {
-            return index < xArray.getLength() ? true : false;
+            return index < xArray.getLength();
         }
 
         /// <summary>
@@ -97,7 +95,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
             : base(tag)
         {
             this.value = value;
-            return;
         }
 
         public override bool isBool()
@@ -134,7 +131,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XElementDefaults(string tag)
         {
             this.tag = tag;
-            return;
         }
 
 
@@ -268,17 +264,14 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XIntArray(string tag, int[] array)
         {
             this.tag = tag;
-            int[] array2;
             if (array != null)
             {
-                array2 = array;
+                this.array = array;
             }
             else
             {
-                array2 = new int[0];
+                this.array = new int[0];
             }
-            this.array = array2;
-            return;
         }
 
         public virtual int getLength()
@@ -324,7 +317,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
             : base(tag)
         {
             this.value = value;
-            return;
         }
 
         #region virtual methods
@@ -335,18 +327,15 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         public override bool isEmpty()
         {
-            int value = (this.value != null) ? 0 : 1;
-            return value!=0;
+            return value == null;
         }
 
         /// <summary>
-        /// Exclusive-or with true negates isEmpty, so this is true exactly when the array is not
-        /// null.
+        /// True exactly when the array is not null.
         /// </summary>
         public override bool isCollection()
         {
-            bool flag = true;
-            return isEmpty() ^ flag;
+            return !isEmpty();
         }
 
         /// <summary>
@@ -370,7 +359,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XIntElement(string tag, int value) : base(tag)
         {
             this.value = value;
-            return;
         }
 
         #region virtual methods
@@ -406,19 +394,16 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XMessageArrayElement(string tag, XmlMessage[] value) : base(tag)
         {
             this.value = value;
-            return;
         }
         
         public override bool isEmpty()
         {
-            int flag = (this.value != null) ? 0 : 1;
-            return flag!=0;
+            return value == null;
         }
 
         public override bool isCollection()
         {
-            bool flag = true;
-            return flag ^ isEmpty();
+            return !isEmpty();
         }
 
         /// <summary>
@@ -443,21 +428,18 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XMessageElement(string tag, XmlMessage value) : base(tag)
         {
             this.value = value;
-            return;
         }
         
         #region virtual methods
 
         public override bool isEmpty()
         {
-            int flag = (this.value != null) ? 0 : 1;
-            return flag!=0;
+            return value == null;
         }
 
         public override bool isCollection()
         {
-            bool flag = true;
-            return flag ^ isEmpty();
+            return !isEmpty();
         }
 
         /// <summary>
@@ -512,30 +494,23 @@ namespace com.obrotro.xml.rt.enumeration.impl
             haveElement = false;
             currentElement = null;
             xmlMessage = message;
-            XMessageEnumeration xMessageEnumeration = this;
-            string[] strings;
             if (message != null)
             {
-                strings = message.getXmlTag();
+                tags = message.getXmlTag();
             }
             else
             {
-                strings = new string[0];
+                tags = new string[0];
             }
-            xMessageEnumeration.tags = strings;
-            XMessageEnumeration xMessageEnumeration1 = this;
-            int[] nums;
             if (message != null)
             {
-                nums = message.getFieldType();
+                fieldTypes = message.getFieldType();
             }
             else
             {
-                nums = new int[0];
+                fieldTypes = new int[0];
             }
-            xMessageEnumeration1.fieldTypes = nums;
             index = 0;
-            return;
         }
         
         #region virtual methods
@@ -546,21 +521,10 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         public virtual bool hasMoreElements()
         {
-            XMessageEnumeration xMessageEnumeration = this;
-            if (!haveElement && !xMessageEnumeration.isEnumerationFinished())
+            if (!haveElement && !isEnumerationFinished())
             {
-                currentElement = xMessageEnumeration.tryGetNextElement();
-                XMessageEnumeration xMessageEnumeration1 = this;
-                int num;
-                if (currentElement == null)
-                {
-                    num = 0;
-                }
-                else
-                {
-                    num = 1;
-                }
-                xMessageEnumeration1.haveElement = num!=0;
+                currentElement = tryGetNextElement();
+                haveElement = currentElement != null;
             }
             return haveElement;
         }
@@ -572,21 +536,10 @@ namespace com.obrotro.xml.rt.enumeration.impl
         [com.ms.vjsharp.cor.JavaThrownExceptions("1;com/obrotro/xml/rt/enumeration/XmlEnumerationException;")]
         public virtual XmlElement nextElement()
         {
-            XMessageEnumeration xMessageEnumeration = this;
-            if (!haveElement && !xMessageEnumeration.isEnumerationFinished())
+            if (!haveElement && !isEnumerationFinished())
             {
-                currentElement = xMessageEnumeration.tryGetNextElement();
-                XMessageEnumeration xMessageEnumeration1 = this;
-                int num;
-                if (currentElement == null)
-                {
-                    num = 0;
-                }
-                else
-                {
-                    num = 1;
-                }
-                xMessageEnumeration1.haveElement = num!=0;
+                currentElement = tryGetNextElement();
+                haveElement = currentElement != null;
             }
             if (!haveElement)
             {
@@ -619,8 +572,7 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         private bool isEnumerationFinished()
         {
-            int num = (index >= fieldTypes.Length) ? 1 : 0;
-            return num!=0;
+            return index >= fieldTypes.Length;
         }
 
         /// <summary>
@@ -631,11 +583,10 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         private XmlElement tryGetNextElement()
         {
-            XMessageEnumeration enumeration = this;
             XmlElement xmlElement = null;
-            while (xmlElement == null && !enumeration.isEnumerationFinished())
+            while (xmlElement == null && !isEnumerationFinished())
             {
-                xmlElement = enumeration.createElement(tags[index], fieldTypes[index]);
+                xmlElement = createElement(tags[index], fieldTypes[index]);
                 index++;
             }
             return xmlElement;
@@ -707,17 +658,14 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XMessageArray(string tag, XmlMessage[] array)
         {
             this.tag = tag;
-            XmlMessage[] messageArray;
             if (array != null)
             {
-                messageArray = array;
+                this.array = array;
             }
             else
             {
-                messageArray = new XmlMessage[0];
+                this.array = new XmlMessage[0];
             }
-            this.array = messageArray;
-            return;
         }
 
         public virtual int getLength()
@@ -759,17 +707,14 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XStringArray(string tag, string[] array)
         {
             this.tag = tag;
-            string[] strings;
             if (array != null)
             {
-                strings = array;
+                this.array = array;
             }
             else
             {
-                strings = new string[0];
+                this.array = new string[0];
             }
-            this.array = strings;
-            return;
         }
 
         public virtual int getLength()
@@ -808,19 +753,16 @@ namespace com.obrotro.xml.rt.enumeration.impl
         public XStringArrayElement(string tag, string[] value) : base(tag)
         {
             this.value = value;
-            return;
         }
         
         public override bool isEmpty()
         {
-            int num = (value != null) ? 0 : 1;
-            return num!=0;
+            return value == null;
         }
 
         public override bool isCollection()
         {
-            bool flag = true;
-            return isEmpty() ^ flag;
+            return !isEmpty();
         }
 
         public override XmlEnumeration getEnumeration()
@@ -842,7 +784,6 @@ namespace com.obrotro.xml.rt.enumeration.impl
             : base(tag)
         {
             this.value = value;
-            return;
         }
 
         public override bool isString()
@@ -860,8 +801,7 @@ namespace com.obrotro.xml.rt.enumeration.impl
         /// </summary>
         public override bool isEmpty()
         {
-            int value = (this.value != null) ? 0 : 1;
-            return value!=0;
+            return value == null;
         }
 
     }
@@ -882,13 +822,11 @@ namespace com.obrotro.xml.rt.enumeration
         public XmlEnumerationException()
             : this(null)
         {
-            return;
         }
 
         public XmlEnumerationException(string message)
             : base(message)
         {
-            return;
         }
 
         [com.ms.vjsharp.cor.JavaFlags(4227077)]
