@@ -43,7 +43,7 @@ namespace com.obrotro.xml.rt
 
 			// The element name is the class name without its namespace, e.g. "a.b.Status" gives
 			// "Status", so message classes must be named exactly like their XML elements.
-			System.String className = com.ms.vjsharp.lang.ObjectImpl.getClass((System.Object) object_Renamed).getName();
+			System.String className = com.ms.vjsharp.lang.ObjectImpl.getClass(object_Renamed).getName();
 			className = com.ms.vjsharp.lang.StringImpl.substring(className, com.ms.vjsharp.lang.StringImpl.lastIndexOf(className, '.') + 1, com.ms.vjsharp.lang.StringImpl.length(className));
 			// A null parent marks the top-level call: only then are the declaration, the DOCTYPE
 			// line and the versioned root written, and the root closed afterwards.
@@ -279,14 +279,14 @@ namespace com.obrotro.xml.rt
 			out_Renamed.append(" version=\"");
 			// Without a major version the root gets version="1"; the minor number is written only
 			// when the major number is set, e.g. 2 and 5 give version="2.5".
-			if((System.Object) sendVersionMajor == null)
+			if(sendVersionMajor == null)
 			{
 				out_Renamed.append('1');
 			}
 			else
 			{
 				out_Renamed.append(sendVersionMajor.ToString());
-				if((System.Object) sendVersionMinor != null)
+				if(sendVersionMinor != null)
 				{
 					out_Renamed.append('.');
 					out_Renamed.append(sendVersionMinor.ToString());

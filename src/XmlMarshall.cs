@@ -237,8 +237,6 @@ namespace com.obrotro.xml.rt
 					// known message element wins.
 					for (; childNode != null; childNode = childNode.NextSibling)
 					{
-						int index = 0;
-
 						tagName = childNode.Name;
 
 						if (tagName != null)
@@ -254,7 +252,6 @@ namespace com.obrotro.xml.rt
                                 if (com.ms.vjsharp.lang.StringImpl.equalsIgnoreCase(tagName, tmpXmlTags[i]))
 								{
 									newMessage = getObjectFromDOM(document, childNode, tmpXmlTags[i]);
-									index = i;
 								}
 							}
 
@@ -422,7 +419,7 @@ namespace com.obrotro.xml.rt
 				case UM_STRING : 
 				case UM_ARRAY_STRING :
 			
-					object_Renamed.setField(XmlTag, (System.Object) value_Renamed);
+					object_Renamed.setField(XmlTag, value_Renamed);
 
 					return true;
 				
@@ -454,7 +451,7 @@ namespace com.obrotro.xml.rt
 				
 					// For structures the value read above is used as the tag name, and the nested
 					// object is built from this same node.
-					object_Renamed.setField(XmlTag, (System.Object) getObjectFromDOM(doc, node, value_Renamed));
+					object_Renamed.setField(XmlTag, getObjectFromDOM(doc, node, value_Renamed));
 
 					return true;
 
@@ -511,7 +508,7 @@ namespace com.obrotro.xml.rt
 				 this.owner = owner;
 				 
 				 if (owner == null)
-					 com.ms.vjsharp.lang.ObjectImpl.getClass((System.Object) owner);
+					 com.ms.vjsharp.lang.ObjectImpl.getClass(owner);
 			 }
 
 		
